@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 
+namespace HorseRideShooter {
 /// <summary>
 /// Steers the rider toward a marker set sideways from the current waypoint. It reads the joystick
 /// for speed and lane, and routes damage, healing and spells.
@@ -197,4 +198,5 @@ public class Player : MonoBehaviour
 	{
 		magicController.CastShieldSpell(armorController);
 	}
+}
 }

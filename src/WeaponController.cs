@@ -194,8 +194,8 @@ public class WeaponController : MonoBehaviour
     #endregion
     private void OnDestroy()
     {
-        // Remaining arrows are saved when this object is destroyed.
-        PlayerPrefs.SetInt("" + 4 + "selected" + 2, arrows);
+        // Remaining arrows are saved when this object is destroyed, as the stock the shop sells.
+        PlayerPrefs.SetInt("" + 4 + "type" + 2, arrows);
     }
 
 }

@@ -130,6 +130,15 @@ namespace BraroLia.LANRIDORShop  {
 		}
 		
 		public CharacterSkill GetCharacterSkill(string characterName, string skillName) {
+			foreach (CharacterBalance character in characters) {
+				if (character.name == characterName) {
+					foreach (CharacterSkill skill in character.skills) {
+						if (skill.skillName == skillName) {
+							return skill;
+						}
+					}
+				}
+			}
 			return null;
 		}
 		

@@ -1,0 +1,25 @@
+namespace BraroLia.LANRIDORShop {
+	using UnityEngine;
+	using System.Collections.Generic;
+
+	/// <summary>
+	/// One row of the characters sheet: the level range of each skill, and whether the character
+	/// is owned from the start.
+	/// </summary>
+	public class CharacterBalance {
+		public string name;
+		public List<CharacterSkill> skills = new List<CharacterSkill>();
+
+		public CharacterBalance(string name, Dictionary<string, int> row) {
+			this.name = name;
+			// In the skills table's order, since skill slots take the balance row by index.
+			foreach (SkillBalance skill in LANRIDORShopBalance.Instance.skills) {
+				skills.Add(new CharacterSkill(skill.name, name, row[skill.name + "_min"], row[skill.name + "_max"]));
+			}
+			// Seeded only when absent, as items are, so a bought character stays bought.
+			if (!PlayerPrefs.HasKey("HAS " + name)) {
+				PlayerPrefs.SetInt("HAS " + name, row["owned"]);
+			}
+		}
+	}
+}
