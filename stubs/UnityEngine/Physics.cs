@@ -154,11 +154,19 @@ namespace UnityEngine
 		public static Camera main =>
 			Engine.objects.Where(o => o.activeInHierarchy && o.CompareTag("MainCamera")).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 
+		float Tan => (float)System.Math.Tan(fieldOfView * System.Math.PI / 360.0);
+		float Aspect => (float)Screen.width / Screen.height;
+
 		public Ray ScreenPointToRay(Vector3 p)
 		{
-			float tan = (float)System.Math.Tan(fieldOfView * System.Math.PI / 360.0);
-			var local = new Vector3((p.x / Screen.width * 2f - 1f) * tan * Screen.width / Screen.height, (p.y / Screen.height * 2f - 1f) * tan, 1f);
+			var local = new Vector3((p.x / Screen.width * 2f - 1f) * Tan * Aspect, (p.y / Screen.height * 2f - 1f) * Tan, 1f);
 			return new Ray(transform.position, transform.rotation * local);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			return new Vector3((local.x / local.z / (Tan * Aspect) + 1f) / 2f * Screen.width, (local.y / local.z / Tan + 1f) / 2f * Screen.height, local.z);
 		}
 	}
 }
