@@ -14,9 +14,8 @@ using UnityStandardAssets.CrossPlatformInput;
 public static class Program
 {
 	const float DT = 0.02f;
-	static MeleeBot melee => Object.FindObjectOfType<MeleeBot>();
-	static MountBot mount => Object.FindObjectOfType<MountBot>();
-	static RangeBot archer => Object.FindObjectOfType<RangeBot>();
+	static Bot melee => Scenes.bots[0];
+	static Bot mount => Scenes.bots[1];
 
 	static void Main()
 	{
@@ -106,7 +105,7 @@ public static class Program
 			line += ", hp " + p.hpStat.value.ToString("F0") + "/" + p.hpStat.maxValue + ", mp " + p.mpStat.value.ToString("F0")
 				+ ", endurance " + p.enduranceStat.value.ToString("F0") + ", arrows " + p.GetComponent<WeaponController>().arrows
 				+ ", potions " + p.GetComponent<PotionController>().potions[0].count + "/" + p.GetComponent<PotionController>().potions[1].count
-				+ ", at " + p.transform.position + ", bots' hp " + melee.Get("hp") + "/" + mount.Get("hp") + "/" + archer.Get("hp");
+				+ ", at " + p.transform.position + ", bots' hp " + string.Join("/", Scenes.bots.Select(b => b.Get("hp")));
 		}
 		System.Console.WriteLine(line);
 	}

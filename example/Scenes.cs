@@ -24,6 +24,7 @@ public static class Scenes
 	public static CheatsPanel cheats;
 	public static RateAs ratePanel;
 	public static WayPoint[] track;
+	public static Bot[] bots;
 	public static GameObject loseWindow;
 
 	static readonly List<GameObject> roots = new List<GameObject>();
@@ -191,11 +192,11 @@ public static class Scenes
 		MeleeBot melee = Enemy<MeleeBot>("MeleeBot", track[4], 40f, 3f);
 		MountBot mount = Enemy<MountBot>("MountBot", track[14], 80f, 12f);
 		mount.Set("horsemanAnimator", Make("Horseman", mount.transform).AddComponent<Animator>());
-		RangeBot archer = Enemy<RangeBot>("RangeBot", track[12], 25f, 8f).Set("arrow", Projectile<Arrow>("Arrow", 15f, 0.5f).Set("TurnSpeed", 4f).gameObject);
-		archer.Set("arrowSpawnPosition", Make("ArrowSpawn", archer.transform, 0f, 2f, 1f).transform);
-		track[4].Set("bots", new Bot[] { melee });
-		track[14].Set("bots", new Bot[] { mount });
-		track[12].Set("bots", new Bot[] { archer });
+		RangeBot archer = Shooter("RangeBot", track[12], Projectile<Arrow>("Arrow", 15f, 0.5f));
+		RangeBot mage = Shooter("MageBot", track[13], Projectile<Fireball>("Fireball", 12f, 0.8f));
+		bots = new Bot[] { melee, mount, archer, mage };
+		foreach (Bot bot in bots)
+			track[(int)(bot.transform.position.z / 20f)].Set("bots", new Bot[] { bot });
 
 		GameObject[] traps = new[] { 3, 8 }.Select(i => {
 			GameObject trap = Make("Trap" + i, null, 0f, 0f, i * 20f + 10f);
@@ -235,6 +236,12 @@ public static class Scenes
 		sphere.isTrigger = true;
 		sphere.radius = radius;
 		return g.AddComponent<T>().Set("speed", speed);
+	}
+
+	static RangeBot Shooter(string name, WayPoint wp, Arrow projectile)
+	{
+		RangeBot bot = Enemy<RangeBot>(name, wp, 25f, 8f).Set("arrow", projectile.Set("TurnSpeed", 4f).gameObject);
+		return bot.Set("arrowSpawnPosition", Make("ArrowSpawn", bot.transform, 0f, 2f, 1f).transform);
 	}
 
 	static T Enemy<T>(string name, WayPoint wp, float maxHp, float speed) where T : Bot
