@@ -120,6 +120,8 @@ public class LevelTests : Game
 	{
 		Player player = Level();
 		MeleeBot bot = Bot<MeleeBot>(0, new Vector3(1.5f, 0f, 1.5f));
+		GamePrefabs.instance.bloodPrefab.AddComponent<Counter>();
+		Counter.woken = 0;
 		WeaponController weapon = Find<WeaponController>();
 		GameObject right = (GameObject)weapon.Get("rightAttackCollider");
 		weapon.AttackRight();
@@ -137,6 +139,7 @@ public class LevelTests : Game
 		Assert.True(Hp(bot) <= 0f);
 		Assert.Equal(2, Count(player.playerAnimator, "attackRight"));
 		Assert.Equal(1, Count((Animator)bot.Get("botAnimator"), "die"));
+		Assert.Equal(2, Counter.woken);
 		Assert.Contains("enemyKilled", string.Join(",", AudioSource.played));
 	}
 
@@ -166,6 +169,9 @@ public class LevelTests : Game
 		Touch(bot.transform.position);
 		Assert.Equal(0, weapon.arrows);
 		Assert.Equal(1, Count(player.playerAnimator, "shoot"));
+		Assert.True(player.playerAnimator.GetBool("bow"));
+		weapon.AttackLeft();
+		Assert.True(player.playerAnimator.GetBool("sword"));
 	}
 
 	// Patrols back along the track, turns on the rider inside agroDistance, chases and hits at its chance.
@@ -177,6 +183,7 @@ public class LevelTests : Game
 		float z = bot.transform.position.z;
 		Engine.Run(2f);
 		Assert.True(bot.transform.position.z < z - 2f);
+		Assert.True(((WayPoint)bot.Get("currentWayPoint")).transform.position.z < z);
 		Assert.False((bool)bot.Get("myTargetIsPlayer"));
 		bot.Set("chanceToHit", 0f).transform.position = player.transform.position + new Vector3(0f, 0f, 10f);
 		Engine.Run(3f);
