@@ -33,9 +33,9 @@ public class EngineJobTests : Game
 		g.SetActive(true);
 		stat.ChangeValue(-50f);
 		Assert.Equal(0.5f, stat.bar.fillAmount);
-		Engine.Run(1f);
+		Run(1f);
 		Assert.InRange(stat.value, 59.9f, 60.1f);
-		Engine.Run(5f);
+		Run(5f);
 		Assert.Equal(100f, stat.value);
 		stat.ChangeValue(-500f);
 		Assert.Equal(0f, stat.value);
@@ -98,7 +98,7 @@ public class EngineJobTests : Game
 		CameraFollow follow = Find<CameraFollow>();
 		Vector3 goal = rider.position - (Vector3)follow.Get("offset");
 		float before = Vector3.Distance(follow.transform.position, goal);
-		Engine.Run(0.5f);
+		Run(0.5f);
 		Assert.True(Vector3.Distance(follow.transform.position, goal) < before);
 		Assert.True(Vector3.Dot(follow.transform.forward, (rider.position - follow.transform.position).normalized) > 0.999f);
 	}

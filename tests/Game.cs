@@ -32,6 +32,12 @@ public abstract class Game
 	protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 	protected static int Money => PlayerPrefs.GetInt("money");
 
+	protected static void Run(float seconds)
+	{
+		for (float t = 0f; t < seconds - 0.0001f; t += DT)
+			Engine.Frame(DT);
+	}
+
 	protected static void Load(int scene)
 	{
 		SceneManager.LoadScene(scene);

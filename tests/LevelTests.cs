@@ -25,16 +25,16 @@ public class LevelTests : Game
 	{
 		Player player = Level(false);
 		Assert.Same(Scenes.track[1], player.targetWaypoint);
-		Engine.Run(1.5f);
+		Run(1.5f);
 		Assert.Same(Scenes.track[2], player.targetWaypoint);
 		CrossPlatformInputManager.SetAxis("Horizontal", 1f);
-		Engine.Run(8f);
+		Run(8f);
 		Assert.Equal(0.5f, (float)player.Get("xPosition"));
 		Transform marker = (Transform)player.Get("xMarker");
 		Assert.InRange(marker.position.x, 2.99f, 3.05f);
 		Assert.InRange(player.transform.position.x, 2f, 3.5f);
 		CrossPlatformInputManager.SetAxis("Horizontal", -1f);
-		Engine.Run(1f);
+		Run(1f);
 		Assert.InRange((float)player.Get("xPosition"), 0.39f, 0.41f);
 	}
 
@@ -46,7 +46,7 @@ public class LevelTests : Game
 		{
 			CrossPlatformInputManager.SetAxis("Vertical", vertical);
 			float z = player.transform.position.z;
-			Engine.Run(0.5f);
+			Run(0.5f);
 			return player.transform.position.z - z;
 		}
 		float normal = Ride(0f), sprint = Ride(1f);
@@ -128,12 +128,12 @@ public class LevelTests : Game
 		Assert.True(right.activeSelf);
 		Engine.Frame(DT);
 		Assert.Equal(15f, Hp(bot));
-		Engine.Run(0.8f);
+		Run(0.8f);
 		Assert.False(right.activeSelf);
 		weapon.AttackRight();
 		Assert.False(right.activeSelf);
 		weapon.AttackLeft();
-		Engine.Run(0.3f);
+		Run(0.3f);
 		weapon.AttackRight();
 		Engine.Frame(DT);
 		Assert.True(Hp(bot) <= 0f);
@@ -148,7 +148,7 @@ public class LevelTests : Game
 	{
 		PlayerPrefs.SetInt("4type2", 2);
 		Player player = Level();
-		Engine.Run(2f);
+		Run(2f);
 		MeleeBot bot = Bot<MeleeBot>(0, new Vector3(0f, 0f, 12f));
 		WeaponController weapon = Find<WeaponController>();
 		Vector3 ahead = player.transform.position + new Vector3(0f, 0f, 5f);
@@ -161,11 +161,11 @@ public class LevelTests : Game
 		Touch(bot.transform.position);
 		Touch(bot.transform.position);
 		Assert.Equal(1, weapon.arrows);
-		Engine.Run(1f);
+		Run(1f);
 		Assert.Equal(-10f, Hp(bot));
 		Assert.Null(Find<PlayerArrow>());
 		weapon.arrows = 0;
-		Engine.Run(3f);
+		Run(3f);
 		Touch(bot.transform.position);
 		Assert.Equal(0, weapon.arrows);
 		Assert.Equal(1, Count(player.playerAnimator, "shoot"));
@@ -181,18 +181,18 @@ public class LevelTests : Game
 		Player player = Level();
 		Bot bot = Scenes.bots[index];
 		float z = bot.transform.position.z;
-		Engine.Run(2f);
+		Run(2f);
 		Assert.True(bot.transform.position.z < z - 2f);
 		Assert.True(((WayPoint)bot.Get("currentWayPoint")).transform.position.z < z);
 		Assert.False((bool)bot.Get("myTargetIsPlayer"));
 		bot.Set("chanceToHit", 0f).transform.position = player.transform.position + new Vector3(0f, 0f, 10f);
-		Engine.Run(3f);
+		Run(3f);
 		Assert.True((bool)bot.Get("myTargetIsPlayer"));
 		Animator animator = (Animator)bot.Get(animatorField);
 		Assert.True(Count(animator, "attack") > 0);
 		Assert.Equal(120f, player.hpStat.value);
 		bot.Set("chanceToHit", 100f);
-		Engine.Run(1.1f);
+		Run(1.1f);
 		Assert.Equal(106f, player.hpStat.value);
 	}
 
@@ -208,20 +208,20 @@ public class LevelTests : Game
 		Player player = Level();
 		RangeBot bot = Bot<RangeBot>(2, new Vector3(0f, 0f, 12f), 15f);
 		bot.Set("moveSpeed", 8f);
-		Engine.Run(1.1f);
+		Run(1.1f);
 		Arrow arrow = Find<Arrow>();
 		Assert.True(arrow.transform.forward.y > 0.5f);
 		Vector3 target = (Vector3)arrow.Get("target");
 		Assert.InRange(target.z - player.transform.position.z, 5f, 20f);
 		float gap = Vector3.Distance(arrow.transform.position, target);
-		Engine.Run(0.3f);
+		Run(0.3f);
 		Assert.True(Vector3.Distance(arrow.transform.position, target) < gap);
 		player.transform.position = arrow.transform.position;
 		Engine.Frame(DT);
 		Assert.Equal(85f, player.hpStat.value);
 		Assert.Null(Find<Arrow>());
 		float z = bot.transform.position.z;
-		Engine.Run(3f);
+		Run(3f);
 		Assert.True(bot.transform.position.z > z + 10f);
 		Assert.Equal(1, Count((Animator)bot.Get("botAnimator"), "attack"));
 	}
@@ -236,12 +236,12 @@ public class LevelTests : Game
 			.GetComponent<Fireball>().InitializeAndRun(to, 20);
 		Vector3 at = player.transform.position;
 		Throw(at + new Vector3(10f, 3f, 0f), at + new Vector3(10f, -10f, 0f));
-		Engine.Run(0.5f);
+		Run(0.5f);
 		Assert.Equal(1, Counter.woken);
 		Assert.NotNull(Find<Fireball>());
 		Assert.Equal(100f, player.hpStat.value);
 		Throw(at + new Vector3(0f, 3f, 0f), at);
-		Engine.Run(0.5f);
+		Run(0.5f);
 		Assert.Equal(2, Counter.woken);
 		Assert.Equal(80f, player.hpStat.value);
 	}
@@ -255,10 +255,10 @@ public class LevelTests : Game
 		player.DamagePlayer(10);
 		Assert.Equal(1, Count(player.playerAnimator, "dmg"));
 		Vector3 at = player.transform.position;
-		Engine.Run(0.9f);
+		Run(0.9f);
 		Assert.False(Scenes.loseWindow.activeSelf);
 		Assert.Equal(at, player.transform.position);
-		Engine.Run(0.2f);
+		Run(0.2f);
 		Assert.True(Scenes.loseWindow.activeSelf);
 		Assert.Equal(1, Count(player.horseAnimator, "die"));
 	}
@@ -271,9 +271,9 @@ public class LevelTests : Game
 		player.mpStat.regenRate = 0f;
 		player.CastFireSpell();
 		Assert.Equal(70f, player.mpStat.value);
-		Engine.Run(2f);
+		Run(2f);
 		Assert.Equal(-10f, Hp(bot));
-		Engine.Run(1.1f);
+		Run(1.1f);
 		Assert.Null(Find<MovingSpell>());
 	}
 
@@ -296,9 +296,9 @@ public class LevelTests : Game
 	public void WindSpellClearsATrapItPasses()
 	{
 		Player player = Level(false);
-		Engine.Run(2.5f);
+		Run(2.5f);
 		player.CastWindSpell();
-		Engine.Run(3f);
+		Run(3f);
 		GameObject[] traps = (GameObject[])Find<ItemsArray>().Get("items");
 		Assert.False(traps[0].activeSelf);
 		Assert.True(traps[1].activeSelf);
@@ -313,7 +313,7 @@ public class LevelTests : Game
 		Assert.NotNull(Find<ShieldSpell>());
 		player.DamagePlayer(20);
 		Assert.Equal(100f, player.hpStat.value);
-		Engine.Run(5.1f);
+		Run(5.1f);
 		Assert.Null(Find<ShieldSpell>());
 		player.DamagePlayer(20);
 		Assert.Equal(80f, player.hpStat.value);
