@@ -61,7 +61,7 @@ public static class Program
 		}
 		Say("Swung the sword at the melee bot");
 		Ride(5f, () => Near(mount, 30f));
-		Touch(mount.transform.position);
+		Scenes.Touch(mount.transform.position, DT);
 		Ride(1f, () => false);
 		Say("Shot an arrow at the mounted bot");
 		player.CastFireSpell();
@@ -87,13 +87,6 @@ public static class Program
 	{
 		for (float t = 0f; t < seconds && !until(); t += DT)
 			Engine.Frame(DT);
-	}
-
-	static void Touch(Vector3 point)
-	{
-		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(point) } };
-		Engine.Frame(DT);
-		Input.touches = new Touch[0];
 	}
 
 	static void Say(string step)

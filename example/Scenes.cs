@@ -35,6 +35,14 @@ public static class Scenes
 		SceneManager.builders[1] = Level;
 	}
 
+	// A finger put down on the screen where the point shows, for one frame.
+	public static void Touch(Vector3 point, float deltaTime)
+	{
+		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(point) } };
+		Engine.Frame(deltaTime);
+		Input.touches = new Touch[0];
+	}
+
 	static GameObject Make(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
 	{
 		var g = new GameObject(name);
@@ -195,8 +203,6 @@ public static class Scenes
 		RangeBot archer = Shooter("RangeBot", track[12], Projectile<Arrow>("Arrow", 15f, 0.5f));
 		RangeBot mage = Shooter("MageBot", track[13], Projectile<Fireball>("Fireball", 12f, 0.8f));
 		bots = new Bot[] { melee, mount, archer, mage };
-		foreach (Bot bot in bots)
-			track[(int)(bot.transform.position.z / 20f)].Set("bots", new Bot[] { bot });
 
 		GameObject[] traps = new[] { 3, 8 }.Select(i => {
 			GameObject trap = Make("Trap" + i, null, 0f, 0f, i * 20f + 10f);
@@ -250,7 +256,10 @@ public static class Scenes
 		g.tag = "Bot";
 		g.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		g.AddComponent<SphereCollider>().radius = 1f;
-		return g.AddComponent<T>().Set("botAnimator", g.AddComponent<Animator>()).Set("maxHp", maxHp).Set("moveSpeed", speed)
+		T bot = g.AddComponent<T>().Set("botAnimator", g.AddComponent<Animator>()).Set("maxHp", maxHp).Set("moveSpeed", speed)
 			.Set("turnSpeed", 5f).Set("chanceToHit", 50f).Set("damage", 15).Set("attackSpeed", 1f).Set("attackDistance", 2.5f).Set("agroDistance", 15f);
+		// The waypoint sends the bot placed on it onto the track.
+		wp.Set("bots", new Bot[] { bot });
+		return bot;
 	}
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using BraroLia;
+using BraroLia.LANRIDORShop.ItemsShop;
 using BraroLia.Localization;
 using HorseRideShooter;
 using UnityEngine;
@@ -31,6 +33,7 @@ public abstract class Game
 
 	protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 	protected static int Money => PlayerPrefs.GetInt("money");
+	protected static List<LANRIDORItemSlot> Slots(int type) => (List<LANRIDORItemSlot>)Scenes.itemsShops[type].Get("slots");
 
 	protected static void Run(float seconds)
 	{
@@ -50,13 +53,6 @@ public abstract class Game
 		Load(1);
 		if (still) Find<HorseController>().Set("speed", 0f);
 		return Player.instance;
-	}
-
-	protected static void Touch(Vector3 point)
-	{
-		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(point) } };
-		Engine.Frame(DT);
-		Input.touches = new Touch[0];
 	}
 }
 

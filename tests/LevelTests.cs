@@ -112,7 +112,7 @@ public class LevelTests : Game
 		weapon.arrows = 3;
 		Load(0);
 		Assert.Equal(3, PlayerPrefs.GetInt("4type2"));
-		Assert.Equal("You have:3", ((System.Collections.Generic.List<BraroLia.LANRIDORShop.ItemsShop.LANRIDORItemSlot>)Scenes.itemsShops[4].Get("slots"))[2].descriptionText.text);
+		Assert.Equal("You have:3", Slots(4)[2].descriptionText.text);
 	}
 
 	[Fact]
@@ -152,21 +152,21 @@ public class LevelTests : Game
 		MeleeBot bot = Bot<MeleeBot>(0, new Vector3(0f, 0f, 12f));
 		WeaponController weapon = Find<WeaponController>();
 		Vector3 ahead = player.transform.position + new Vector3(0f, 0f, 5f);
-		Touch(ahead);
-		Touch(ahead - new Vector3(0f, 0f, 11f));
+		Scenes.Touch(ahead, DT);
+		Scenes.Touch(ahead - new Vector3(0f, 0f, 11f), DT);
 		EventSystem.current.pointersOverUI.Add(0);
-		Touch(bot.transform.position);
+		Scenes.Touch(bot.transform.position, DT);
 		EventSystem.current.pointersOverUI.Clear();
 		Assert.Equal(2, weapon.arrows);
-		Touch(bot.transform.position);
-		Touch(bot.transform.position);
+		Scenes.Touch(bot.transform.position, DT);
+		Scenes.Touch(bot.transform.position, DT);
 		Assert.Equal(1, weapon.arrows);
 		Run(1f);
 		Assert.Equal(-10f, Hp(bot));
 		Assert.Null(Find<PlayerArrow>());
 		weapon.arrows = 0;
 		Run(3f);
-		Touch(bot.transform.position);
+		Scenes.Touch(bot.transform.position, DT);
 		Assert.Equal(0, weapon.arrows);
 		Assert.Equal(1, Count(player.playerAnimator, "shoot"));
 		Assert.True(player.playerAnimator.GetBool("bow"));

@@ -16,7 +16,6 @@ using Xunit;
 public class ShopTests : Game
 {
 	static LANRIDORShopBalance Balance => LANRIDORShopBalance.Instance;
-	static List<LANRIDORItemSlot> Slots(int type) => (List<LANRIDORItemSlot>)Scenes.itemsShops[type].Get("slots");
 
 
 	[Fact]

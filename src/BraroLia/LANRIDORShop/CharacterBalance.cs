@@ -9,6 +9,7 @@ namespace BraroLia.LANRIDORShop {
 	public class CharacterBalance {
 		public string name;
 		public List<CharacterSkill> skills = new List<CharacterSkill>();
+		public string varHasCharacter;
 
 		public CharacterBalance(string name, Dictionary<string, int> row) {
 			this.name = name;
@@ -16,9 +17,10 @@ namespace BraroLia.LANRIDORShop {
 			foreach (SkillBalance skill in LANRIDORShopBalance.Instance.skills) {
 				skills.Add(new CharacterSkill(skill.name, name, row[skill.name + "_min"], row[skill.name + "_max"]));
 			}
+			varHasCharacter = "HAS " + name;
 			// Seeded only when absent, as items are, so a bought character stays bought.
-			if (!PlayerPrefs.HasKey("HAS " + name)) {
-				PlayerPrefs.SetInt("HAS " + name, row["owned"]);
+			if (!PlayerPrefs.HasKey(varHasCharacter)) {
+				PlayerPrefs.SetInt(varHasCharacter, row["owned"]);
 			}
 		}
 	}

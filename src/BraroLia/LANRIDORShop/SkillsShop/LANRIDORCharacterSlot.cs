@@ -14,7 +14,7 @@ namespace BraroLia.LANRIDORShop.SkillsShop {
 
 		public void SetCharacterBalance(CharacterBalance character) {
 			this.character = character;
-			isBought = PlayerPrefs.GetInt("HAS " + character.name, 0) != 0;
+			isBought = PlayerPrefs.GetInt(character.varHasCharacter, 0) != 0;
 		}
 
 		public void Show() {
