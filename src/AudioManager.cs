@@ -10,7 +10,7 @@ public class AudioManager : MonoBehaviour
 	static Dictionary<string, AudioClip> audioClips = null;
 	#region Singletone
 	/// <summary>
-	/// Finds an existing AudioManager or creates one. Init runs only for an instance created here.
+	/// Finds an existing AudioManager or creates one, and runs Init for it.
 	/// </summary>
 	static AudioManager Instance
 	{
@@ -22,8 +22,8 @@ public class AudioManager : MonoBehaviour
 				if (instance == null)
 				{
 					instance = new GameObject("AudioManager").AddComponent<AudioManager>();
-					instance.Init();
 				}
+				instance.Init();
 			}
 			return instance;
 		}

@@ -43,7 +43,7 @@ public class PotionController : MonoBehaviour
 		{
 			potions[1].count--;
             AudioManager.PlaySound("potionDrink", 1f);
-			player.RegenMP(25);
+			player.RegenMpInPercents(25);
 			PlayerPrefs.SetInt("" + 4 + "type" + 1, potions[1].count);
 		}
 		UpdateUI();

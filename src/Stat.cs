@@ -44,7 +44,7 @@ public class Stat : MonoBehaviour
 	{
 		maxValue += newValue;
 		value = maxValue;
-		Update();
+		UpdateUI();
 	}
 
 	void Update()

@@ -14,6 +14,8 @@ public class EngineJobTests : Game
 	{
 		var errors = new StringWriter();
 		System.Console.SetError(errors);
+		// One already in the scene is set up on first use too.
+		new GameObject("AudioManager").AddComponent<AudioManager>();
 		AudioManager.PlaySound("swordHit");
 		AudioManager.PlaySound("noSuchClip");
 		AudioManager.PlayMusic("fire");

@@ -9,6 +9,7 @@ using BraroLia.Localization;
 using GBNHZ;
 using HorseRideShooter;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -171,6 +172,15 @@ public class ShopTests : Game
 		PlayerPrefs.SetInt("itemsShopPageIndex", 1);
 		Load(0);
 		Assert.Equal(1, Scenes.itemsShops[2].pageIndex);
+
+		// A step of 2 still reaches the last slot.
+		SceneManager.LoadScene(0);
+		Scenes.itemsShops[2].slideSlotCountToSlide = 2;
+		Engine.Frame(DT);
+		Scenes.itemsShops[2].PrevPage();
+		Scenes.itemsShops[2].NextPage();
+		Assert.True(Slots(2)[3].gameObject.activeSelf);
+		Assert.False(Scenes.itemsShops[2].buttonNext.activeSelf);
 	}
 
 	[Fact]
@@ -217,6 +227,8 @@ public class ShopTests : Game
 	[Fact]
 	public void UnownedCharacterHidesUpgradesAndKeepsTheCurrentOne()
 	{
+		// Three characters for four pages: paging stops at the third.
+		LANRIDOREventManager.AddEventListener(LANRIDOREvent.CLOUD_LOADED, () => Balance.characters.RemoveAt(3));
 		Load(0);
 		LANRIDORSkillsShop shop = Find<LANRIDORSkillsShop>();
 		shop.NextPage();
@@ -224,6 +236,11 @@ public class ShopTests : Game
 		Assert.False(shop.characterSlots[0].gameObject.activeSelf);
 		Assert.False(shop.skillSlots[0].buyButton.activeSelf);
 		Assert.Equal(0, LANRIDORVariables.Instance.GetInt("%CURRENT_CHARACTER%"));
+		shop.NextPage();
+		shop.NextPage();
+		Assert.Equal(2, shop.pageIndex);
+		Assert.False(shop.buttonNext.activeSelf);
+		Assert.False(shop.characterSlots[3].gameObject.activeSelf);
 	}
 
 	[Fact]

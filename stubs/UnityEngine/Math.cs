@@ -136,6 +136,7 @@ namespace UnityEngine
 	{
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+		public static int Min(int a, int b) => a < b ? a : b;
 	}
 
 	public static class Random

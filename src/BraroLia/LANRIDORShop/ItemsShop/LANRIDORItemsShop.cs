@@ -40,9 +40,9 @@ namespace BraroLia.LANRIDORShop.ItemsShop  {
 		}
 		
 		void Start () {
-			// Counts window positions. With 6 items, 3 on screen and a step of 1, (6-3+1)/1 = 4,
+			// Counts first-slot positions, whatever the step. With 6 items and 3 on screen, 6-3+1 = 4,
 			// giving pageIndex 0..3.
-			pagesTotal = (slots.Count - slotCountOnScene + 1) / slideSlotCountToSlide;
+			pagesTotal = slots.Count - slotCountOnScene + 1;
 			
 			// The key is fixed, so every ITEMS_ID reads the same saved page.
 			if (!PlayerPrefs.HasKey("itemsShopPageIndex")) {
@@ -92,11 +92,13 @@ namespace BraroLia.LANRIDORShop.ItemsShop  {
 		
 		public void PrevPage() {
 			pageIndex = Mathf.Clamp(pageIndex - slideSlotCountToSlide, 0, pagesTotal - 1);
+			PlayerPrefs.SetInt("itemsShopPageIndex", pageIndex);
 			Show();
 		}
 		
 		public void NextPage() {
 			pageIndex = Mathf.Clamp(pageIndex + slideSlotCountToSlide, 0, pagesTotal - 1);
+			PlayerPrefs.SetInt("itemsShopPageIndex", pageIndex);
 			Show();
 		}
 		

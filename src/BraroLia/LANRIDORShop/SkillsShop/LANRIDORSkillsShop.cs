@@ -36,7 +36,7 @@ namespace BraroLia.LANRIDORShop.SkillsShop {
 				pageIndex = Mathf.Clamp(PlayerPrefs.GetInt(varPageIndex), 0, pagesTotal - 1);
 			}
 
-			// Pages past the loaded characters hide their character slot.
+			// Slots past the loaded characters are hidden, and paging stops at the last character.
 			for (int i=0; i<pagesTotal; i++) {
 				if (i < LANRIDORShopBalance.Instance.characters.Count) {
 					characterSlots[i].SetCharacterBalance(LANRIDORShopBalance.Instance.characters[i]);
@@ -44,6 +44,8 @@ namespace BraroLia.LANRIDORShop.SkillsShop {
 					characterSlots[i].gameObject.SetActive(false);
 				}
 			}
+			pagesTotal = Mathf.Min(pagesTotal, LANRIDORShopBalance.Instance.characters.Count);
+			pageIndex = Mathf.Clamp(pageIndex, 0, pagesTotal - 1);
 			
 			Show();
 		}
@@ -96,11 +98,13 @@ namespace BraroLia.LANRIDORShop.SkillsShop {
 		
 		public void PrevPage() {
 			pageIndex = Mathf.Clamp(pageIndex - 1, 0, pagesTotal - 1);
+			PlayerPrefs.SetInt(varPageIndex, pageIndex);
 			Show();
 		}
 		
 		public void NextPage() {
 			pageIndex = Mathf.Clamp(pageIndex + 1, 0, pagesTotal - 1);
+			PlayerPrefs.SetInt(varPageIndex, pageIndex);
 			Show();
 		}
 	}
