@@ -17,7 +17,6 @@ public class CameraFollow : MonoBehaviour
         // target.
         transform.position = Vector3.Lerp(transform.position, target.position - offset, Time.deltaTime * moveSpeed);
 
-        var rotationVector = Vector3.Lerp(transform.position, target.position, Time.deltaTime * rotateSpeed);
         // The lerped point lies on the line to the target, so this looks straight at the target.
         transform.rotation = Quaternion.LookRotation(Vector3.Lerp(transform.position, target.position, Time.deltaTime * rotateSpeed) - transform.position);
     }

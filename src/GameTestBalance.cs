@@ -36,7 +36,6 @@ public class GameTestBalance : MonoBehaviour {
 		// The same variable the skills shop sets to the current character index.
 		int currentCharacter = LANRIDORVariables.Instance.GetInt("%CURRENT_CHARACTER%");
 		CharacterBalance character = LANRIDORShopBalance.Instance.characters[currentCharacter];
-		List<ItemBalance>[] item = LANRIDORShopBalance.Instance.items;
 		
 		str += "Character: " + LANRIDORLocalization.Instance.GetText(character.name) + "\n";
 		str += "Skills:\n";

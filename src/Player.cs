@@ -151,7 +151,7 @@ public class Player : MonoBehaviour
 
 	public void Heal(int amount) 
 	{
-		hpStat.ChangeValue((int)amount);
+		hpStat.ChangeValue(amount);
 	}
 	public void HealInPercents(int amount)
 	{
@@ -161,7 +161,7 @@ public class Player : MonoBehaviour
 	}
 	public void RegenMP(int amount)
 	{
-		mpStat.ChangeValue((int)amount);
+		mpStat.ChangeValue(amount);
 	}
 
 	public void RegenMpInPercents(int amount)

@@ -26,7 +26,7 @@ public class RangeBot : Bot
     {
         yield return new WaitForSeconds(1f);
 
-        var arrowTMP = Instantiate(arrow, arrowSpawnPosition.position, arrowSpawnPosition.rotation) as GameObject;
+        var arrowTMP = Instantiate(arrow, arrowSpawnPosition.position, arrowSpawnPosition.rotation);
         // Pitches the arrow up 75 degrees so it climbs before steering down onto the target.
         arrowTMP.transform.Rotate(-75, 0, 0);
 

@@ -188,7 +188,7 @@ public class WeaponController : MonoBehaviour
 	private IEnumerator TurnOn(GameObject g)
 	{
 		g.SetActive(true);
-		yield return new WaitForSeconds(attackDurationTime); ;
+		yield return new WaitForSeconds(attackDurationTime);
 		g.SetActive(false);
 	}
     #endregion
