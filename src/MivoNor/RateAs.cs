@@ -113,7 +113,7 @@ namespace MivoNor
 			}
 			// Any company name other than the one checked here goes to mail or the Play store.
 			// That name goes to the Amazon store page.
-			if(Application.companyName!="ValnoNix" && Application.companyName!="ValnoNix")
+			if(Application.companyName!="ValnoNix")
 			{
 				// Scores 1 to 3 open a mail draft with the score in the body. Scores 4 and 5 open
 				// the store listing.
