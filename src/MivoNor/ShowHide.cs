@@ -6,22 +6,22 @@ namespace MivoNor
 
 		public GameObject[] menu;
 		public GameObject btn1;
-		private bool b;
+		private bool anyMenuActive;
 
 		/// <summary>
 		/// btn1 is shown while at least one menu entry is active and hidden otherwise. Null entries
 		/// are skipped, and SetActive runs only on a change.
 		/// </summary>
 		void Update () {
-			b = false;
+			anyMenuActive = false;
 			foreach(GameObject go in menu)
 			{
 				if(go != null && go.activeSelf)
 				{
-					b = true;
+					anyMenuActive = true;
 				}
 			}
-			if(b)
+			if(anyMenuActive)
 			{
 				if(!btn1.activeSelf)
 				{

@@ -24,8 +24,8 @@ namespace BraroLia.LANRIDORShop {
 				LANRIDORShopBalance.Instance.InitItemsBalance(data.types[i].items, i);
 			}
 			// Skills first: a character's skills follow the skills table.
-			LANRIDORShopBalance.Instance.InitSkillsBalnce(new SheetTable<int>(Resources.Load<TextAsset>("skills").text));
-			LANRIDORShopBalance.Instance.InitCharactersBalnce(new SheetTable<int>(Resources.Load<TextAsset>("characters").text));
+			LANRIDORShopBalance.Instance.InitSkillsBalance(new SheetTable<int>(Resources.Load<TextAsset>("skills").text));
+			LANRIDORShopBalance.Instance.InitCharactersBalance(new SheetTable<int>(Resources.Load<TextAsset>("characters").text));
 			LANRIDOREventManager.TriggerEvent(LANRIDOREvent.CLOUD_LOADED);
 		}
 	}

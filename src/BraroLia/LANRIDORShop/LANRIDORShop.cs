@@ -112,7 +112,7 @@ namespace BraroLia.LANRIDORShop  {
 		}
 
 		public List<SkillBalance> skills;
-		public void InitSkillsBalnce(SheetTable<int> balance) {
+		public void InitSkillsBalance(SheetTable<int> balance) {
 			skills = new List<SkillBalance>();
 			foreach (string skillName in balance.rowNames) {
 				skills.Add(new SkillBalance(skillName, balance.GetRow(skillName)));
@@ -120,7 +120,7 @@ namespace BraroLia.LANRIDORShop  {
 		}
 		
 		public List<CharacterBalance> characters;
-		public void InitCharactersBalnce(SheetTable<int> balance) {
+		public void InitCharactersBalance(SheetTable<int> balance) {
 			characters = new List<CharacterBalance>();
 			foreach (string name in balance.rowNames) {
 				characters.Add(new CharacterBalance(name, balance.GetRow(name)));
