@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-/// <summary>The level's jobs: riding, potions, armour, the shop's choices, fights, death and spells.</summary>
+/// <summary>The level: riding, potions, armour, the shop's choices, fights, death and spells.</summary>
 public class LevelTests : Game
 {
 	// A bot held where the test puts it, relative to the rider.

@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu's jobs: the balance, localized texts, the items shop, cheats and the skills shop.</summary>
+/// <summary>The menu: the balance, localized texts, the items shop, cheats and the skills shop.</summary>
 public class ShopTests : Game
 {
 	static LANRIDORShopBalance Balance => LANRIDORShopBalance.Instance;

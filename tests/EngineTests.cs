@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the build issue: sounds, bars, events, menu button, rate panel, cameras, world start.</summary>
-public class EngineJobTests : Game
+/// <summary>Sounds, bars, events, menu button, rate panel, cameras, world start.</summary>
+public class EngineTests : Game
 {
 	[Fact]
 	public void AudioManagerPlaysLoadedClipsAndLogsUnknownOnes()
